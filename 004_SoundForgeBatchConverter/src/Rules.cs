@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+
+namespace SoundForge.BatchConverter
+{
+	/// <summary>
+	/// File type and template rules for the batch converter.
+	/// </summary>
+	public class Rules
+	{
+
+		private string effectsIgnore;
+		private string extInclude;
+		private string extExclude;
+		private static string same;
+		private string rendNoCustom;
+
+		public string EffectsIgnore
+		{
+			get{return effectsIgnore;}
+		}
+		public string ExtInclude 
+		{ 
+			get{return extInclude;} 
+		}
+
+		public string RendNoCustom 
+		{ 
+			get{return rendNoCustom;} 
+		}
+
+		public bool IsValidFileExtension(string filename)
+		{
+			filename = filename.ToLower();
+			// Substring match against the lowercase pattern list, so ".mp3" matches "*.mp3".
+			// Lowercasing first makes the check case-insensitive.
+			int i = extInclude.IndexOf(Path.GetExtension(filename));
+			return (i >= 0);
+		}
+
+		public bool NoCustomTemplate(string extIn)
+		{
+			string ext = extIn.ToLower();
+			// Substring match of the lowercased extension against "vox;ivc;au;dig".
+			int i = rendNoCustom.IndexOf(ext);
+			return (i >= 0);
+		}
+
+		public string ExtExclude 
+		{ 
+			get{return extExclude;} 
+		}
+
+		public static string SameAsSource
+		{
+			get{return same;} 
+		}
+		public Rules()
+		{
+			ResourceMgr resources = new ResourceMgr();
+			extExclude = "*.ini;*.bat;*.sfk;*.sfl;*.doc;*.dll;*.exe;*.jpg;*.jpeg;*.tmp";
+			extInclude = "*.aif;*.aiff;*.aa3;*.snd;*.vox;*.ivc;*.mpg;*.mpeg;*.mmv;*.m1p;*.m1a;*.mp1;*.mp2;*.mpa;*.m2p;*.m2a;*.m2t;*.mp3;*.m4a;*.m4b;*.mp4;*.mxf;*.au;*.ogg;*.mov;*.qt;*.dv;*.raw;*.wav;*.sfa;*.pca;*.w64;*.dig;*.sd;*.avi;*.wav;*.wma;*.wmv;*.asf";
+			effectsIgnore = resources.GetString("bc.IgnoredEffects");
+			rendNoCustom = "vox;ivc;au;dig";
+			// The field is static and set by every Rules constructor, so SameAsSource depends on a
+			// Rules instance having been created.
+			same  = resources.GetString("bc.Rules.SameAsSource");
+		}
+	}
+}
