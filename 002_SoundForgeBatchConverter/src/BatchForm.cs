@@ -5,10 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 
-using Forge120.Script;
-using Forge120.Script.Audio;
-using Forge120.Script.Files;
-using Forge120.Script.Effects;
+using SoundForge;
 
 
 namespace SoundForge.BatchConverter

@@ -17,6 +17,7 @@ namespace SoundForge
 		FailIfChanged      = 0,
 		DiscardChanges     = 1,
 		QuerySaveIfChanged = 2,
-		SaveChanges        = 3
+		SaveChanges        = 3,
+		NoDialog           = DiscardChanges
 	}
 }

@@ -18,6 +18,7 @@ namespace SoundForge
 		EffectOnly    = 1,
 		DialogOnly    = 2,
 		PresetOnly    = 3,
+		NoDialog      = EffectOnly,
 
 		ReturnPreset  = 0x1000,
 		WaitForDoneOrCancel

@@ -168,6 +168,7 @@ public enum RenderOptions
     RenderOnly = 0x0001,
     DialogOnly = 0x0002,
     PresetOnly = 0x0003,
+    NoDialog = RenderOnly,
 
     // low order bits used for "action"
     
@@ -197,6 +198,7 @@ Guid("10000011-1008-11d9-9669-00C04F68BE44")]
 public enum SaveOptions
 {
     FailIfNoFilename = 0x1000,
+    NoDialog = FailIfNoFilename,
     PromptIfNoFilename = 0x2000,
     /// <summary>
     /// Setting both bits is its own mode (0x3000), so testing for only one of them also matches
@@ -290,7 +292,10 @@ public enum SfStatus
     NotAvailable,
     Success,
     Cancel,
-    Busy
+    Busy,
+
+    Failed = Fail,
+    Cancelled = Cancel
 }
 
 [ComVisible(true), 

@@ -16,6 +16,8 @@ namespace SoundForge
 		/// block.
 		/// </summary>
 		Normal              = 0x0000,
-		SuppressErrorBoxes  = 0x0001
+		SuppressErrorBoxes  = 0x0001,
+		UserIO              = Normal,
+		SuppressUserIO      = SuppressErrorBoxes
 	}
 }

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 namespace SoundForge.BatchConverter
 {
     [Serializable]
-    public class BatchJob
+    public partial class BatchJob
     {
         protected Metadata metadataSet;
         protected TaskList processList;

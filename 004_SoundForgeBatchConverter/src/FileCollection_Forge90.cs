@@ -86,6 +86,11 @@ public class FileRegionCollection : System.Collections.CollectionBase
 		List.Remove(value);
 	}
 
+	public void Sort(IComparer comparer)
+	{
+		InnerList.Sort(comparer);
+	}
+
 	public bool Contains(FileRegion value) 
 	{
 		// If value is not of type FileRegion, this will return false.

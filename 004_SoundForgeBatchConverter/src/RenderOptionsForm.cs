@@ -45,12 +45,15 @@ namespace SoundForge.BatchConverter
 		private Rules batchRules = new Rules();
 
 		private Preset presetIn;
+		// whether the batch holds an instrument file, so instrument renderers may be listed
+		private bool fHaveInstruments;
 		private ISfGenericPreset gPresetLast = null;
 
 		private System.ComponentModel.Container components = null;
 
-		public RenderOptionsForm(Preset presetFromBatchForm)
+		public RenderOptionsForm(Preset presetFromBatchForm, bool fHaveInstrumentsIn)
 		{
+			fHaveInstruments = fHaveInstrumentsIn;
 			// Replaces the "?" folder marker in the caller's own preset before cloning, so the
 			// caller sees that change even if the dialog is cancelled.
 			if(presetFromBatchForm.OutFolder == "?")
@@ -462,6 +465,8 @@ namespace SoundForge.BatchConverter
 			// Get available renderers from SoundForge
 			foreach(ISfRenderer rend in forge.Renderers)
 			{
+				if(rend.IsInstrument && !fHaveInstruments)
+					continue;
 				// Create a wrapper that returns a friendly name instead of object name
 				RenderWrapper rw = new RenderWrapper(rend);
 				comboBoxRenderers.Items.Add(rw);

@@ -12,6 +12,7 @@ namespace SoundForge.BatchConverter
 		private string effectsIgnore;
 		private string extInclude;
 		private string extExclude;
+		private string extIncludeInstrument;
 		private static string same;
 		private string rendNoCustom;
 
@@ -22,6 +23,11 @@ namespace SoundForge.BatchConverter
 		public string ExtInclude 
 		{ 
 			get{return extInclude;} 
+		}
+
+		public string ExtIncludeInstrument
+		{
+			get{return extIncludeInstrument;}
 		}
 
 		public string RendNoCustom 
@@ -35,6 +41,13 @@ namespace SoundForge.BatchConverter
 			// Substring match against the lowercase pattern list, so ".mp3" matches "*.mp3".
 			// Lowercasing first makes the check case-insensitive.
 			int i = extInclude.IndexOf(Path.GetExtension(filename));
+			return (i >= 0);
+		}
+
+		public bool IsValidInstrumentExtension(string filename)
+		{
+			filename = filename.ToLower();
+			int i = extIncludeInstrument.IndexOf(Path.GetExtension(filename));
 			return (i >= 0);
 		}
 
@@ -60,6 +73,7 @@ namespace SoundForge.BatchConverter
 			ResourceMgr resources = new ResourceMgr();
 			extExclude = "*.ini;*.bat;*.sfk;*.sfl;*.doc;*.dll;*.exe;*.jpg;*.jpeg;*.tmp";
 			extInclude = "*.aif;*.aiff;*.aa3;*.snd;*.vox;*.ivc;*.mpg;*.mpeg;*.mmv;*.m1p;*.m1a;*.mp1;*.mp2;*.mpa;*.m2p;*.m2a;*.m2t;*.mp3;*.m4a;*.m4b;*.mp4;*.mxf;*.au;*.ogg;*.mov;*.qt;*.dv;*.raw;*.wav;*.sfa;*.pca;*.w64;*.dig;*.sd;*.avi;*.wav;*.wma;*.wmv;*.asf";
+			extIncludeInstrument = "*.sf2;*.dls";
 			effectsIgnore = resources.GetString("bc.IgnoredEffects");
 			rendNoCustom = "vox;ivc;au;dig";
 			// The field is static and set by every Rules constructor, so SameAsSource depends on a
