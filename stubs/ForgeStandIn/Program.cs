@@ -38,6 +38,12 @@ namespace ForgeStandIn
             Script.Args = new ScriptArgs(argString);
             Script.Directory = Path.GetDirectoryName(Path.GetFullPath(scriptPath));
 
+            // the script's own dependencies are found beside it
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+            {
+                string dependency = Path.Combine(Script.Directory, new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(dependency) ? Assembly.LoadFrom(dependency) : null;
+            };
             Assembly script = Assembly.LoadFrom(scriptPath);
             object entry = Activator.CreateInstance(script.GetType("EntryPoint"));
             entry.GetType().GetMethod("FromSoundForge").Invoke(entry, new object[] { app });
