@@ -139,12 +139,12 @@ namespace ForgeStandIn
 
         public string GetErrorCodeString(int hr)
         {
-            return StandInException.Message(hr);
+            return StandInException.MessageOf(hr);
         }
 
         public string GetErrorReport(int hr, bool fClearReport)
         {
-            return StandInException.Message(hr);
+            return StandInException.MessageOf(hr);
         }
 
         // Not called by the batch converter.

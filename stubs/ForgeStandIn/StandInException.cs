@@ -22,9 +22,9 @@ namespace ForgeStandIn
             { Unavailable, "This feature is not available." },
         };
 
-        public StandInException(int hr) : base(Message(hr), hr) {}
+        public StandInException(int hr) : base(MessageOf(hr), hr) {}
 
-        public static string Message(int hr)
+        public static string MessageOf(int hr)
         {
             return (string)messages[hr];
         }
