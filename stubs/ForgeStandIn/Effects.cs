@@ -17,7 +17,16 @@ namespace ForgeStandIn
 
     public class PresetList : ItemList, ISfPresetList
     {
-        public PresetList(IEnumerable items) : base(items) {}
+        // presets of the owner from pairs of name and setting
+        public PresetList(object owner, object[] namesAndSettings, Func<object, byte[]> bytesOf) : base(new object[0])
+        {
+            for (int i = 0; i < namesAndSettings.Length; i += 2)
+            {
+                SfGenericPreset p = new SfGenericPreset((string)namesAndSettings[i], owner);
+                p.Bytes = bytesOf(namesAndSettings[i + 1]);
+                items.Add(p);
+            }
+        }
         public ISfGenericPreset this[int index] { get { return (ISfGenericPreset)items[index]; } }
 
         // a copy of the preset named, or at the index given; null when there is none
@@ -84,14 +93,7 @@ namespace ForgeStandIn
             guid = guidIn;
             upsell = upsellIn;
             Make = make;
-            ArrayList list = new ArrayList();
-            for (int i = 0; i < presetNamesAndLevels.Length; i += 2)
-            {
-                SfGenericPreset p = new SfGenericPreset((string)presetNamesAndLevels[i], this);
-                p.Bytes = BitConverter.GetBytes((double)presetNamesAndLevels[i + 1]);
-                list.Add(p);
-            }
-            presets = new PresetList(list);
+            presets = new PresetList(this, presetNamesAndLevels, level => BitConverter.GetBytes((double)level));
         }
 
         public static ArrayList All()
@@ -152,14 +154,7 @@ namespace ForgeStandIn
             ext = extIn;
             guid = guidIn;
             upsell = upsellIn;
-            ArrayList list = new ArrayList();
-            for (int i = 0; i < templateNamesAndBits.Length; i += 2)
-            {
-                SfGenericPreset p = new SfGenericPreset((string)templateNamesAndBits[i], this);
-                p.Bytes = new byte[] { (byte)(int)templateNamesAndBits[i + 1] };
-                list.Add(p);
-            }
-            templates = new PresetList(list);
+            templates = new PresetList(this, templateNamesAndBits, bits => new byte[] { (byte)(int)bits });
         }
 
         public static ArrayList All()
