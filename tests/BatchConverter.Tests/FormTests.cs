@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Drawing;
 using System.Windows.Forms;
@@ -78,6 +79,48 @@ public class FormTests
             Assert.True(File.Exists(Path.Combine(h.Dir, "out", "a_au.au")));
             Assert.Equal(4, statuses);                 // three saves and the job's end
             Assert.Single(h.App.OpenFiles);            // a file the host had open stays open
+        }
+    }
+
+    [Fact]
+    public void FilesAndProcessTabsEditTheJob()
+    {
+        using (HostFixture h = new HostFixture())
+        {
+            h.App.OpenFile(h.Wav("b.wav", 0.5, 3000), false, false);
+            h.App.OpenFile(h.Wav("a.wav", 0.5, 100), false, false);
+            BatchForm form = new BatchForm(h.App, false);
+            string[] names = null;
+            string[] effects = null;
+            WhenShown<BatchForm>(f =>
+            {
+                ListView files = Field<ListView>(f, "listViewFiles");
+                f.GetType().GetMethod("listViewFiles_ColumnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(f, new object[] { files, new ColumnClickEventArgs(0) });
+                names = new[] { files.Items[0].Text, files.Items[1].Text };
+                files.Items[0].Selected = true;
+                Field<Button>(f, "btnRemove").PerformClick();
+
+                Field<TabControl>(f, "tabMain").SelectedIndex = 1;
+                ComboBox pick = Field<ComboBox>(f, "comboBoxEffects");
+                foreach (string effect in new[] { "Invert", "Invert" })
+                {
+                    pick.SelectedItem = effect;
+                    Field<Button>(f, "btnAddEffect").PerformClick();
+                }
+                Field<Button>(f, "btnRemoveEffect").PerformClick();
+                ListView list = Field<ListView>(f, "listViewEffects");
+                effects = new[] { list.Items.Count.ToString(), list.Items[0].SubItems[1].Text, list.Items[0].SubItems[2].Text };
+                f.CurrentJob.Saved();
+                f.Close();
+            });
+            form.ShowDialog();
+
+            Assert.Equal(new[] { "a.wav", "b.wav" }, names);
+            Assert.Single(Field<FileRegionCollection>(form, "fileList"));
+            Assert.Equal(new[] { "1", "Invert", "(no settings)" }, effects);
+            Assert.DoesNotContain("Mute", Field<ComboBox>(form, "comboBoxEffects").Items.Cast<string>());
+            Assert.DoesNotContain("Noise Reduction", Field<ComboBox>(form, "comboBoxEffects").Items.Cast<string>());
         }
     }
 
