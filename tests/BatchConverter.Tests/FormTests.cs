@@ -59,16 +59,17 @@ public class FormTests
         using (HostFixture h = new HostFixture())
         {
             h.App.OpenFile(h.Wav("a.wav", 0.5, 500, 100, 0, "m1", 300, 0, "m2"), false, false);
-            Script.Args = new ScriptArgs("Markers");
             BatchJob job = new BatchJob();
             job.RenderList.Add(h.Render("Sun AU", "16-bit Big-Endian", Path.Combine(h.Dir, "out"), "_au"));
-            job.Saved();
+            job.Save(Path.Combine(h.Dir, "night.bj"));
+            Script.Directory = h.Dir;
+            Script.Args = new ScriptArgs("Job=night&Markers");
             BatchForm form = new BatchForm(h.App, false);
             int files = 0, statuses = 0;
             WhenShown<BatchForm>(f =>
             {
                 files = Field<ListView>(f, "listViewFiles").Items.Count;
-                f.CurrentJob = job;
+                Assert.Equal("Batch Converter - night.bj", f.Text);
                 Field<Button>(f, "btnRunBatch").PerformClick();
                 statuses = Field<ListView>(f, "listViewStatus").Items.Count;
                 f.Close();
