@@ -1892,8 +1892,9 @@ namespace SoundForge.BatchConverter
         {
             FileRegion item = (FileRegion)listViewFiles.Items[e.Item].Tag;
             // A folder's label edit changes its file pattern (FileExt), not its path. e.Label is
-            // null when the edit is cancelled.
-            item.FileExt = e.Label;
+            // null when the edit is cancelled or left unchanged, and the pattern stays.
+            if (e.Label != null)
+                item.FileExt = e.Label;
         }
 
         private void btnAddEffect_Click(object sender, System.EventArgs e)

@@ -13,7 +13,7 @@ namespace SoundForge.BatchConverter
 		private string extInclude;
 		private string extExclude;
 		private string extIncludeInstrument;
-		private static string same;
+		private static string same = new ResourceMgr().GetString("bc.Rules.SameAsSource");
 		private string rendNoCustom;
 
 		public string EffectsIgnore
@@ -76,9 +76,6 @@ namespace SoundForge.BatchConverter
 			extIncludeInstrument = "*.sf2;*.dls";
 			effectsIgnore = resources.GetString("bc.IgnoredEffects");
 			rendNoCustom = "vox;ivc;au;dig";
-			// The field is static and set by every Rules constructor, so SameAsSource depends on a
-			// Rules instance having been created.
-			same  = resources.GetString("bc.Rules.SameAsSource");
 		}
 	}
 }

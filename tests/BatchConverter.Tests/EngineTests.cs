@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using ForgeStandIn;
 using SoundForge;
@@ -52,6 +53,32 @@ public class EngineTests
             Assert.Single(Directory.GetFiles(h.Dir));
             Assert.Contains("a.wav|Save source file|Success", h.Statuses);
         }
+    }
+
+    [Fact]
+    public void SameAsSourceItemsLoadBeforeAnyRulesIsMade()
+    {
+        using (HostFixture h = new HostFixture())
+        {
+            BatchJob job = new BatchJob();
+            job.RenderList.Add(h.Render(Rules.SameAsSource, null, Rules.SameAsSource, "_copy"));
+            string jobPath = Path.Combine(h.Dir, "job.bj");
+            Assert.True(job.Save(jobPath));
+
+            // a new AppDomain gives fresh statics, as a script that only calls the Engine has
+            AppDomain fresh = AppDomain.CreateDomain("fresh", null, AppDomain.CurrentDomain.SetupInformation);
+            fresh.SetData("job", jobPath);
+            fresh.DoCallBack(LoadJobInFreshStatics);
+            Assert.Equal(false, fresh.GetData("failed"));
+            AppDomain.Unload(fresh);
+        }
+    }
+
+    static void LoadJobInFreshStatics()
+    {
+        Script.Application = new StandInApp();
+        BatchJob job = Engine.LoadJobFromFile((string)AppDomain.CurrentDomain.GetData("job"));
+        AppDomain.CurrentDomain.SetData("failed", job.RenderList[0].LoadFailure);
     }
 
     [Fact]

@@ -27,7 +27,6 @@ public class HostFixture : IDisposable
         Script.Application = App;
         Script.Forge = new StandInForge(App);
         Script.Args = new ScriptArgs("");
-        new Rules();
         Engine.StatusEvent += (s, e) => Statuses.Add(e.filename + "|" + e.step + "|" + e.status);
         Engine.TotalEvent += (s, e) => { };
         Engine.ProgressEvent += (s, e) => { if (CancelAt(e.dPercentDone)) e.cancel = true; };
