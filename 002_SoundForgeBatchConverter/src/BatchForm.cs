@@ -1432,6 +1432,7 @@ namespace SoundForge.BatchConverter
                     guiUpdateRenderList(r);
                 }
             }
+            RenderForm.Dispose();
         }
 
         private void guiOpenBatchJob()
@@ -2166,11 +2167,13 @@ private void guiLaunchHelp()
     string helpFile = null;
     string helpFolder = null;
 
-    Microsoft.Win32.RegistryKey sfInfo = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
-        "SOFTWARE\\BELRINOR\\Shared Information");
-    // HelpFolder is joined to the file name without a separator, so its value must end with a
-    // backslash.
-    helpFolder = sfInfo.GetValue("HelpFolder").ToString();
+    using (Microsoft.Win32.RegistryKey sfInfo = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
+        "SOFTWARE\\BELRINOR\\Shared Information")) {
+        // HelpFolder is joined to the file name without a separator, so its value must end with
+        // a backslash. A missing key or value leaves the bare file name.
+        if (sfInfo != null)
+            helpFolder = Convert.ToString(sfInfo.GetValue("HelpFolder"));
+    }
     // Tests the primary language ID (the low 8 bits of the LCID). Japanese, 0x11, gets the
     // Japanese help file.
     if (0x11 /* Japan */ == (System.Globalization.CultureInfo.CurrentCulture.LCID & 0xff)) {    // primary language
@@ -2320,10 +2323,8 @@ private class FileRegionItemComparer : IComparer
                     returnVal = String.Compare( xfinfo.DirectoryName, yfinfo.DirectoryName );
                     break;
                 case 2:
-                    // Larger files come first in ascending order. The long difference is cast to
-                    // int, which can overflow for sizes that differ by more than int.MaxValue
-                    // bytes.
-                    returnVal = (int)(yfinfo.Length - xfinfo.Length);
+                    // Larger files come first in ascending order.
+                    returnVal = yfinfo.Length.CompareTo(xfinfo.Length);
                     break;
                 case 3:
                     returnVal = xfinfo.LastWriteTime.CompareTo( yfinfo.LastWriteTime );

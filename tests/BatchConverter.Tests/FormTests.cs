@@ -17,6 +17,11 @@ public class FormTests
         return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
     }
 
+    static void Call(object o, string name, params object[] args)
+    {
+        o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+    }
+
     // Runs the action once the modal form of the given type shows; the action ends the dialog.
     static void WhenShown<TForm>(Action<TForm> act) where TForm : Form
     {
@@ -93,14 +98,18 @@ public class FormTests
             BatchForm form = new BatchForm(h.App, false);
             string[] names = null;
             string[] effects = null;
+            string pattern = null;
             WhenShown<BatchForm>(f =>
             {
                 ListView files = Field<ListView>(f, "listViewFiles");
-                f.GetType().GetMethod("listViewFiles_ColumnClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(f, new object[] { files, new ColumnClickEventArgs(0) });
+                Call(f, "listViewFiles_ColumnClick", files, new ColumnClickEventArgs(0));
                 names = new[] { files.Items[0].Text, files.Items[1].Text };
                 files.Items[0].Selected = true;
                 Field<Button>(f, "btnRemove").PerformClick();
+                // a dropped folder, then F2 and Escape: its file pattern stays
+                Call(f, "BatchForm_DragDrop", f, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { h.Dir }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+                Call(f, "listViewFiles_AfterLabelEdit", files, new LabelEditEventArgs(1));
+                pattern = ((FileRegion)files.Items[1].Tag).FileExt;
 
                 Field<TabControl>(f, "tabMain").SelectedIndex = 1;
                 ComboBox pick = Field<ComboBox>(f, "comboBoxEffects");
@@ -118,7 +127,8 @@ public class FormTests
             form.ShowDialog();
 
             Assert.Equal(new[] { "a.wav", "b.wav" }, names);
-            Assert.Single(Field<FileRegionCollection>(form, "fileList"));
+            Assert.Equal(2, Field<FileRegionCollection>(form, "fileList").Count);    // a file and the folder
+            Assert.Equal("*.*", pattern);
             Assert.Equal(new[] { "1", "Invert", "(no settings)" }, effects);
             Assert.DoesNotContain("Mute", Field<ComboBox>(form, "comboBoxEffects").Items.Cast<string>());
             Assert.DoesNotContain("Noise Reduction", Field<ComboBox>(form, "comboBoxEffects").Items.Cast<string>());
