@@ -669,10 +669,10 @@ namespace SoundForge.BatchConverter
 			if(gPresetOut != null)
 			{
 				// Set default values on comboBoxTemplate
-				String curPresetName = tmp.Name;
+				String curPresetName = (tmp != null) ? tmp.Name : null;
 
-				// Check if changed or not?
-				if(!ArePresetstheSame(tmp, gPresetOut))
+				// Check if changed or not? With no preset yet, the chosen one is taken.
+				if(tmp == null || !ArePresetstheSame(tmp, gPresetOut))
 				{
 					curPresetName = gPresetOut.Name;
 					presetIn.PresetBlob = gPresetOut;

@@ -38,16 +38,17 @@ namespace SoundForge.BatchConverter
 		public bool IsValidFileExtension(string filename)
 		{
 			filename = filename.ToLower();
-			// Substring match against the lowercase pattern list, so ".mp3" matches "*.mp3".
-			// Lowercasing first makes the check case-insensitive.
-			int i = extInclude.IndexOf(Path.GetExtension(filename));
+			// Whole match against the lowercase pattern list, so ".mp3" matches "*.mp3" and no
+			// extension or a part of one ("", ".mp") matches nothing. Lowercasing first makes the
+			// check case-insensitive.
+			int i = Array.IndexOf(extInclude.Split(';'), "*" + Path.GetExtension(filename));
 			return (i >= 0);
 		}
 
 		public bool IsValidInstrumentExtension(string filename)
 		{
 			filename = filename.ToLower();
-			int i = extIncludeInstrument.IndexOf(Path.GetExtension(filename));
+			int i = Array.IndexOf(extIncludeInstrument.Split(';'), "*" + Path.GetExtension(filename));
 			return (i >= 0);
 		}
 

@@ -65,6 +65,9 @@ namespace SoundForge.BatchConverter
 		public void Insert(int index, Preset value)
 		{
 			List.Insert(index, value);
+			// Renumber the inserted item and those after it so each Ordinal matches its index.
+			for (int j=index; j < List.Count; j++)
+				this[j].Ordinal = j;
 			hasChanged = true;
 		}
 

@@ -11,6 +11,8 @@ public class ConverterRulesTests
         Rules rules = new Rules();
         Assert.True(rules.IsValidFileExtension(@"C:\in\Song.WAV"));
         Assert.False(rules.IsValidFileExtension("notes.txt"));
+        Assert.False(rules.IsValidFileExtension("README"));           // no extension
+        Assert.False(rules.IsValidInstrumentExtension("piano.s"));    // a part of ".sf2"
         Assert.True(rules.IsValidInstrumentExtension("piano.SF2"));
         Assert.False(rules.IsValidInstrumentExtension("piano.wav"));
         Assert.True(rules.NoCustomTemplate("AU"));

@@ -106,6 +106,15 @@ public class EngineTests
             Assert.DoesNotContain(h.Statuses, s => s.StartsWith("notes.txt"));
             // an unavailable format stops the file's later outputs too
             Assert.Empty(Directory.GetFiles(outDir));
+
+            // an output folder that cannot be made fails that output; the run still ends as usual
+            job.RenderList.Clear();
+            job.RenderList.Add(h.Render("Sun AU", "16-bit Big-Endian", Path.Combine(folder, "good.wav", "out"), "_au"));
+            Assert.Equal(SfStatus.Failed, h.Engine.Run(job, HostFixture.Files(Path.Combine(folder, "good.wav"))));
+            Assert.Contains(h.Statuses, s => s.StartsWith("good.wav|Save failed: ") && s.EndsWith("|Failed"));
+            Assert.Equal(ForgeErrorMode.UserIO, Script.Forge.ErrorMode);
+            Assert.Empty(h.App.OpenFiles);
+            Assert.Equal("Batch job|Job complete|Check the status of each file", h.Statuses[h.Statuses.Count - 1]);
         }
     }
 
@@ -124,6 +133,10 @@ public class EngineTests
             job.RenderList.Add(h.Render("Wave (Microsoft)", "16-bit PCM", same, same));
             h.Engine.Run(job, HostFixture.Files(src));
             Assert.Contains("a.wav|The output file is the source file: not written.|Failed", h.Statuses);
+            // the same file named with its extension in capitals
+            h.Engine.Run(job, HostFixture.Files(h.Wav("b.WAV", 0.5, 100)));
+            Assert.Contains("b.WAV|The output file is the source file: not written.|Failed", h.Statuses);
+            Assert.False(File.Exists(Path.Combine(h.Dir, "b.wav")));
         }
     }
 

@@ -428,8 +428,8 @@ namespace SoundForge
                 bool fKeepOpen = bj.RenderList.Count > 0;
 
                 // Host error dialogs are suppressed during the loop so an unattended batch does
-                // not stop on a prompt; UserIO is restored after the loop. An exception leaving
-                // this loop would skip that restore.
+                // not stop on a prompt; UserIO is restored after the loop. Each step catches and
+                // reports its own errors, so they do not leave the loop and skip that restore.
                 Script.Forge.ErrorMode = ForgeErrorMode.SuppressUserIO;
 
                 while (fileQueue.Count > 0)
@@ -540,39 +540,41 @@ namespace SoundForge
                             for (int ixOut = 0; ixOut < bj.RenderList.Count; ++ixOut)
                             {
                                 Preset pOut = bj.RenderList[ixOut];
+                                string renderedOut = null;
+                                // The whole step is tried, so a renderer that is not found or an
+                                // output folder that cannot be made fails this output like a save.
+                                try
+                                {
+                                    ISfRenderer rend;
+                                    if (pOut.OwnerNameText == Rules.SameAsSource)
+                                        rend = file.SaveFormat;
+                                    else
+                                        rend = Script.Application.FindRenderer(pOut.PresetOwner, "");
 
-                                ISfRenderer rend;
-                                if (pOut.OwnerNameText == Rules.SameAsSource)
-                                    rend = file.SaveFormat;
-                                else
-                                    rend = Script.Application.FindRenderer(pOut.PresetOwner, "");
+                                    string sShortStat = string.Format(resMgr.GetString("bc.Engine.SaveFmt"), ixOut + 1, pOut.OwnerNameText,
+                                                                      rend.Extension);
 
-                                string sShortStat = string.Format(resMgr.GetString("bc.Engine.SaveFmt"), ixOut + 1, pOut.OwnerNameText,
-                                                                  rend.Extension);
-
-                                string renderedOut = BuildRenderFilename(file, frgn, pOut);
-                                if (null == renderedOut)
-                                { // no write, last said was false
-                                    lastRunStatus = SfStatus.Failed;
-                                    SendStatus(fileOnlyIn, "", sShortStat, GetStatusString(lastRunStatus));
-                                }
-                                else
-                                { // Possible write...
-                                    string strFolderOut = Path.GetDirectoryName(renderedOut);
-                                    if (!Directory.Exists(strFolderOut))
-                                        Directory.CreateDirectory(strFolderOut);
-
-                                    // An unavailable format stops all remaining render presets for
-                                    // this file without changing lastRunStatus.
-                                    if (rend.IsUpsell)
-                                    {
-                                        string sFormatErr = string.Format(resMgr.GetString("bc.Engine.FormatErrFmt"), sShortStat, rend.Name);
-                                        SendStatus(fileOnlyIn, renderedOut, sFormatErr, resMgr.GetString("bc.Failed"));
-                                        break;
+                                    renderedOut = BuildRenderFilename(file, frgn, pOut);
+                                    if (null == renderedOut)
+                                    { // no write, last said was false
+                                        lastRunStatus = SfStatus.Failed;
+                                        SendStatus(fileOnlyIn, "", sShortStat, GetStatusString(lastRunStatus));
                                     }
+                                    else
+                                    { // Possible write...
+                                        string strFolderOut = Path.GetDirectoryName(renderedOut);
+                                        if (!Directory.Exists(strFolderOut))
+                                            Directory.CreateDirectory(strFolderOut);
+
+                                        // An unavailable format stops all remaining render presets for
+                                        // this file without changing lastRunStatus.
+                                        if (rend.IsUpsell)
+                                        {
+                                            string sFormatErr = string.Format(resMgr.GetString("bc.Engine.FormatErrFmt"), sShortStat, rend.Name);
+                                            SendStatus(fileOnlyIn, renderedOut, sFormatErr, resMgr.GetString("bc.Failed"));
+                                            break;
+                                        }
                                     
-                                    try
-                                    {
                                         // Only a preset with format, suffix and folder all
                                         // SameAsSource saves the source file in place; everything
                                         // else renders to a new file.
@@ -591,8 +593,9 @@ namespace SoundForge
                                         else
                                         {
                                             // Rendering over the open source file is refused and
-                                            // reported; lastRunStatus stays unchanged.
-                                            if (fileInFull == renderedOut)
+                                            // reported; lastRunStatus stays unchanged. Names are
+                                            // compared without case, as file names are.
+                                            if (string.Compare(fileInFull, renderedOut, true) == 0)
                                             {
                                                 string sLongStat = string.Format(resMgr.GetString("bc.Engine.FileSameError"));
                                                 SendStatus(fileOnlyIn, renderedOut, sLongStat, resMgr.GetString("bc.Failed"));
@@ -615,19 +618,18 @@ namespace SoundForge
                                                 SendStatus(fileOnlyIn, renderedOut, sShortStat, GetStatusString(lastRunStatus));
                                             }
                                         }
-                                    }
-                                    
-                                    catch (Exception e)
-                                    { // probably just failed during save
-                                        string sOpenExc = GetFriendlyErr(e, true);
-                                        string sLongStat = string.Format(resMgr.GetString("bc.Engine.SaveFailFmt"), resMgr.GetString("bc.Engine.SaveFail"), sOpenExc);
+                                    } // end of write attempted code tract
+                                }
+                                catch (Exception e)
+                                { // probably just failed during save
+                                    string sOpenExc = GetFriendlyErr(e, true);
+                                    string sLongStat = string.Format(resMgr.GetString("bc.Engine.SaveFailFmt"), resMgr.GetString("bc.Engine.SaveFail"), sOpenExc);
 
-                                        SendStatus(fileOnlyIn, renderedOut, sLongStat, resMgr.GetString("bc.Failed"));
-                                        lastRunStatus = SfStatus.Failed;
-                                    }
-                                    if (SfStatus.Cancelled == lastRunStatus)
-                                        break;
-                                } // end of write attempted code tract
+                                    SendStatus(fileOnlyIn, renderedOut, sLongStat, resMgr.GetString("bc.Failed"));
+                                    lastRunStatus = SfStatus.Failed;
+                                }
+                                if (SfStatus.Cancelled == lastRunStatus)
+                                    break;
                             }
                         }
                         // Files are closed after rendering or after a cancel, unless the region
