@@ -262,12 +262,16 @@ public class SfHelpers
 	frmList.Controls.Add(butCancel);
 	frmList.AcceptButton = but;
 
-	DialogResult dr = frmList.ShowDialog(owner);
-	if (DialogResult.OK == dr)
+	// The dialog is disposed once its result is read.
+	using (frmList)
 	{
-	    return lbChoice.SelectedItem;
+	    DialogResult dr = frmList.ShowDialog(owner);
+	    if (DialogResult.OK == dr)
+	    {
+		return lbChoice.SelectedItem;
+	    }
+	    return null;
 	}
-	return null;
     }
 
     /// <summary>
@@ -338,10 +342,14 @@ public class SfHelpers
 	if( !fMultiline )
 	    frmInput.AcceptButton = but;
 
-	DialogResult dr = frmInput.ShowDialog(owner);
-	if( DialogResult.OK == dr )
-	    return txt.Text;
-	return null;
+	// The dialog is disposed once its result is read.
+	using (frmInput)
+	{
+	    DialogResult dr = frmInput.ShowDialog(owner);
+	    if( DialogResult.OK == dr )
+		return txt.Text;
+	    return null;
+	}
     }
 
     static public string WaitForInputString(string strTitle, string strPrompt,
