@@ -1334,12 +1334,12 @@ namespace SoundForge.BatchConverter
 		    if (batchRules.IsValidInstrumentExtension(FileName)) {
 			    // open the file as a known type
 			    IScriptableApp forge = Script.Application;
-                ISfFileHost f1 = forge.FindFile(FileName);
-                if (null == f1) {
+                ISfFileHost fileOpen = forge.FindFile(FileName);
+                if (null == fileOpen) {
                     SfReaderProps Reader = forge.GetReaderProps(FileName);
                     fIsInstrument = (null != Reader) ? Reader.IsInstrument : false;
                 } else {
-                    fIsInstrument = f1.IsInstrument;
+                    fIsInstrument = fileOpen.IsInstrument;
                 }
             }
             return fIsInstrument;
@@ -1448,7 +1448,7 @@ namespace SoundForge.BatchConverter
         /// Returns false only when the user cancels or the save fails; true means the caller may
         /// discard the current job.
         /// </summary>
-        private bool guiCheckDummySave()
+        private bool guiCheckSaveChanges()
         {
             if (bj.HasChanged == false) // don't ask if job has not been changed
                 return true;
@@ -1487,7 +1487,7 @@ namespace SoundForge.BatchConverter
             // we know the file name, just save it
             if (BatchJobLoader.SaveToFile(bj, bj.Filename))
                 return DialogResult.OK;
-            // Returning Cancel on a failed save stops guiCheckDummySave from discarding the job.
+            // Returning Cancel on a failed save stops guiCheckSaveChanges from discarding the job.
             MessageBox.Show("Cannot save Batch Job.");
             return DialogResult.Cancel;
         }
@@ -1842,7 +1842,7 @@ namespace SoundForge.BatchConverter
 
         private void BatchForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            if (!guiCheckDummySave())
+            if (!guiCheckSaveChanges())
                 e.Cancel = true;
         }
 
@@ -2049,16 +2049,16 @@ private void BatchForm_Load(object sender, System.EventArgs e)
     bool args_Markers = Script.Args.AsBool("Markers");
 
     // Create file regions for all open files.
-    foreach (ISfFileHost hi in Forge.Files) {
-        if (args_CurrentFileOnly && hi != Forge.CurrentFile)
+    foreach (ISfFileHost file in Forge.Files) {
+        if (args_CurrentFileOnly && file != Forge.CurrentFile)
             continue;
         // Files marked IsZombie and files with no audio (length 0 or less) are skipped.
-        if (hi.IsZombie || hi.Length <= 0)
+        if (file.IsZombie || file.Length <= 0)
             continue;
         if (args_Markers || args_Regions) {
             long nextOffsetHint = 0;
             string Name = null;
-            foreach (SfAudioMarker m in hi.Markers) {
+            foreach (SfAudioMarker m in file.Markers) {
                 if (!m.IsRegion) {
                     if (!args_Markers)
                         continue;
@@ -2068,7 +2068,7 @@ private void BatchForm_Load(object sender, System.EventArgs e)
                     if (nextOffsetHint < m.Start) {
                         SfAudioSelection r = new SfAudioSelection(nextOffsetHint,
                             m.Start - nextOffsetHint); 
-                        FileRegion _region = new FileRegion(hi.Filename, r, true);
+                        FileRegion _region = new FileRegion(file.Filename, r, true);
                         fileList.Add(_region);
                         nextOffsetHint = m.Start;
                     }
@@ -2078,7 +2078,7 @@ private void BatchForm_Load(object sender, System.EventArgs e)
                 } else {
                     if (args_Regions && m.Length > 0) {
                         SfAudioSelection r = new SfAudioSelection(m);
-                        FileRegion _region = new FileRegion(hi.Filename, r, true);
+                        FileRegion _region = new FileRegion(file.Filename, r, true);
                         fileList.Add(_region);
                         // A region moves the next marker block's start to the region's end, so
                         // that block does not overlap the region.
@@ -2088,14 +2088,14 @@ private void BatchForm_Load(object sender, System.EventArgs e)
             }
 
             // if markers, always add a final/trailing audio block
-            if (args_Markers && (nextOffsetHint < hi.Length)) {
-                SfAudioSelection r = new SfAudioSelection(nextOffsetHint, hi.Length - nextOffsetHint); 
-                FileRegion _region = new FileRegion(hi.Filename, r, true);
+            if (args_Markers && (nextOffsetHint < file.Length)) {
+                SfAudioSelection r = new SfAudioSelection(nextOffsetHint, file.Length - nextOffsetHint); 
+                FileRegion _region = new FileRegion(file.Filename, r, true);
                 fileList.Add(_region);
             }
         } else {
             // Full file
-            FileRegion _region = new FileRegion(hi.Filename, new SfAudioSelection(0, -1), true);
+            FileRegion _region = new FileRegion(file.Filename, new SfAudioSelection(0, -1), true);
             fileList.Add(_region);
         }
     }
@@ -2188,11 +2188,11 @@ private void guiLaunchHelp()
 private void toolBar_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
 {
     if (e.Button == toolNew) {
-        if(guiCheckDummySave() ) {
+        if(guiCheckSaveChanges() ) {
             guiNewBatchJob();
         }
     } else if (e.Button == toolOpen) {
-        if(guiCheckDummySave() ) {
+        if(guiCheckSaveChanges() ) {
             guiOpenBatchJob();
         }
     } else if (e.Button == toolSave) {

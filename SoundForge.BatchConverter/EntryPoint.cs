@@ -275,12 +275,12 @@ namespace SoundForge
                     ResourceMgr resMgr = new ResourceMgr();
                     BatchForm form = new BatchForm(app, false);
 
-                    SfRectangle rectToolbar = app.WindowRect;
+                    SfRectangle rectWindow = app.WindowRect;
                     Point pt = new Point();
                     // Example: window left 0, right 1000, form width 400 gives X = 0 + (1000 - 0 -
                     // 400) / 2 = 300.
-                    pt.X = rectToolbar.left + (rectToolbar.right - rectToolbar.left - form.Width) / 2;
-                    pt.Y = rectToolbar.bottom - form.Height - (rectToolbar.bottom - rectToolbar.top - form.Height) / 4;
+                    pt.X = rectWindow.left + (rectWindow.right - rectWindow.left - form.Width) / 2;
+                    pt.Y = rectWindow.bottom - form.Height - (rectWindow.bottom - rectWindow.top - form.Height) / 4;
                     form.Location = pt;
 
                     form.ShowDialog();
@@ -464,9 +464,9 @@ namespace SoundForge
                     }
                     catch (Exception e)
                     { // open/find probably failed, recover the status code
-                        string sOpenExc = GetFriendlyErr(e, true);
+                        string sFriendlyErr = GetFriendlyErr(e, true);
                         string sShortStat = string.Format(resMgr.GetString("bc.Engine.OpenFailedFmt"), resMgr.GetString("bc.Engine.OpenFailed"), 
-                                                                                                       sOpenExc);
+                                                                                                       sFriendlyErr);
                         SendStatus(fileOnlyIn, "", sShortStat, resMgr.GetString("bc.Failed"));
                         lastRunStatus = SfStatus.Failed;
                     }
@@ -497,8 +497,8 @@ namespace SoundForge
                             }
                             catch (Exception e)
                             { // probably just failed during process
-                                string sOpenExc = GetFriendlyErr(e, true);
-                                string sLongStat = string.Format(resMgr.GetString("bc.Engine.ProcessFailedFmt"), ixProc + 1, pProc.OwnerNameText, sOpenExc);
+                                string sFriendlyErr = GetFriendlyErr(e, true);
+                                string sLongStat = string.Format(resMgr.GetString("bc.Engine.ProcessFailedFmt"), ixProc + 1, pProc.OwnerNameText, sFriendlyErr);
 
                                 SendStatus(fileOnlyIn, "", sLongStat, resMgr.GetString("bc.Failed"));
                                 lastRunStatus = SfStatus.Failed;
@@ -527,8 +527,8 @@ namespace SoundForge
                             }
                             catch (Exception e)
                             { // probably just failed during meta
-                                string sOpenExc = GetFriendlyErr(e, true);
-                                string sShortStat = string.Format(resMgr.GetString("bc.Engine.UpdateMetaFailFmt"), resMgr.GetString("bc.Engine.UpdateMetaFail"), sOpenExc);
+                                string sFriendlyErr = GetFriendlyErr(e, true);
+                                string sShortStat = string.Format(resMgr.GetString("bc.Engine.UpdateMetaFailFmt"), resMgr.GetString("bc.Engine.UpdateMetaFail"), sFriendlyErr);
 
                                 SendStatus(fileOnlyIn, "", sShortStat, resMgr.GetString("bc.Failed"));
                                 lastRunStatus = SfStatus.Failed;
@@ -622,8 +622,8 @@ namespace SoundForge
                                 }
                                 catch (Exception e)
                                 { // probably just failed during save
-                                    string sOpenExc = GetFriendlyErr(e, true);
-                                    string sLongStat = string.Format(resMgr.GetString("bc.Engine.SaveFailFmt"), resMgr.GetString("bc.Engine.SaveFail"), sOpenExc);
+                                    string sFriendlyErr = GetFriendlyErr(e, true);
+                                    string sLongStat = string.Format(resMgr.GetString("bc.Engine.SaveFailFmt"), resMgr.GetString("bc.Engine.SaveFail"), sFriendlyErr);
 
                                     SendStatus(fileOnlyIn, renderedOut, sLongStat, resMgr.GetString("bc.Failed"));
                                     lastRunStatus = SfStatus.Failed;

@@ -631,7 +631,7 @@ namespace SoundForge.BatchConverter
 			presetIn.PresetBlob = tmp;
 		}
 
-		private bool ArePresetstheSame(ISfGenericPreset p1, ISfGenericPreset p2)
+		private bool ArePresetsTheSame(ISfGenericPreset p1, ISfGenericPreset p2)
 		{
 			byte[] b1 = p1.Bytes;
 			byte[] b2 = p2.Bytes;
@@ -672,7 +672,7 @@ namespace SoundForge.BatchConverter
 				String curPresetName = (tmp != null) ? tmp.Name : null;
 
 				// Check if changed or not? With no preset yet, the chosen one is taken.
-				if(tmp == null || !ArePresetstheSame(tmp, gPresetOut))
+				if(tmp == null || !ArePresetsTheSame(tmp, gPresetOut))
 				{
 					curPresetName = gPresetOut.Name;
 					presetIn.PresetBlob = gPresetOut;

@@ -41,10 +41,10 @@ namespace SoundForge.BatchConverter
 		/// <returns>The index of the added preset.</returns>
 		public int Add(Preset value)
 		{
-			int temp = List.Add(value);
-			this[temp].Ordinal = temp;
+			int index = List.Add(value);
+			this[index].Ordinal = index;
 			hasChanged = true;
-			return temp;
+			return index;
 		}
 
 		/// <summary>
