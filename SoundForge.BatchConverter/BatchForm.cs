@@ -1224,8 +1224,7 @@ namespace SoundForge.BatchConverter
         private void openFile_FileOk(object sender, System.ComponentModel.CancelEventArgs e)
         {
             if (openFile.FileNames.Length > 0) {
-                // A length of -1 with start 0 selects the whole file.
-                SfAudioSelection s = new SfAudioSelection(0, -1); // select entire file
+                SfAudioSelection s = SfAudioSelection.All;
 
                 foreach (string strFile in openFile.FileNames) {
                     // Files with extensions the rules do not accept are silently skipped.
@@ -1788,10 +1787,9 @@ namespace SoundForge.BatchConverter
             DialogResult dr = chooseFolder.ShowDialog();
             // An empty path is rejected even when the dialog returns OK.
             if (dr == DialogResult.OK && chooseFolder.SelectedPath != "") {
-                SfAudioSelection s = new SfAudioSelection(0, -1); // select entire file
+                SfAudioSelection s = SfAudioSelection.All;
 
-                string path = chooseFolder.SelectedPath;
-                FileRegion f = new FileRegion(path, s);
+                FileRegion f = new FileRegion(chooseFolder.SelectedPath, s);
                 f.IsFolder = true;
                 f.FileExt = rm.GetString("bc.AllMediaFiles");
                 fileList.Add(f);
@@ -1815,7 +1813,7 @@ namespace SoundForge.BatchConverter
 
             for (int i = 0; i < files.Length; i++) {
                 string file = files[i];
-                SfAudioSelection s = new SfAudioSelection(0, -1); // select entire file
+                SfAudioSelection s = SfAudioSelection.All;
 
                 if ( File.Exists(file) ) {
                     if (batchRules.IsValidFileExtension(file)) {
@@ -1862,9 +1860,6 @@ namespace SoundForge.BatchConverter
 
         private void btnRemove_Click(object sender, System.EventArgs e)
         {
-            // row is assigned but never read.
-            int row = listViewFiles.SelectedItems.Count;
-
             if (listViewFiles.SelectedItems.Count > 0) {
                 foreach (ListViewItem item in listViewFiles.SelectedItems) {
                     FileRegion f = (FileRegion)item.Tag;
@@ -2057,7 +2052,6 @@ private void BatchForm_Load(object sender, System.EventArgs e)
             continue;
         if (args_Markers || args_Regions) {
             long nextOffsetHint = 0;
-            string Name = null;
             foreach (SfAudioMarker m in file.Markers) {
                 if (!m.IsRegion) {
                     if (!args_Markers)
@@ -2072,9 +2066,6 @@ private void BatchForm_Load(object sender, System.EventArgs e)
                         fileList.Add(_region);
                         nextOffsetHint = m.Start;
                     }
-                    // Name is assigned but never read.
-                    Name = m.Name;
-
                 } else {
                     if (args_Regions && m.Length > 0) {
                         SfAudioSelection r = new SfAudioSelection(m);
@@ -2095,7 +2086,7 @@ private void BatchForm_Load(object sender, System.EventArgs e)
             }
         } else {
             // Full file
-            FileRegion _region = new FileRegion(file.Filename, new SfAudioSelection(0, -1), true);
+            FileRegion _region = new FileRegion(file.Filename, SfAudioSelection.All, true);
             fileList.Add(_region);
         }
     }

@@ -193,9 +193,7 @@ namespace SoundForge
 
                 if (pRend.OutFileAppend != Rules.SameAsSource)
                 {
-                    string append = pRend.OutFileAppend;
-
-                    sFilenameOut += append;
+                    sFilenameOut += pRend.OutFileAppend;
                 }
 
 
@@ -306,7 +304,7 @@ namespace SoundForge
                     string sFriendly = Script.Forge.GetErrorCodeString(err);
                     if (fClearErrorState)
                     { // grab the real error state, this clears it
-                        string strErr = Script.Forge.GetErrorReport(err, true);
+                        Script.Forge.GetErrorReport(err, true);
                     }
                     if (null != sFriendly && "" != sFriendly)
                         return sFriendly;
@@ -315,9 +313,8 @@ namespace SoundForge
             }
             public static void DumpException(Exception ex)
             {
-                string sBuffer = "";
+                string sBuffer = WriteExceptionInfo(ex);
                 string sInner = "";
-                sBuffer = WriteExceptionInfo(ex);
                 if (null != ex.InnerException)
                 {
                     sInner = WriteExceptionInfo(ex.InnerException);
@@ -610,7 +607,7 @@ namespace SoundForge
                                                     file.RenderAs(renderedOut, rend.Guid, resMgr.GetString("bc.DefaultTemplate"), null, RenderOptions.NoDialog);
                                                 else
                                                 {
-                                                    object prendVar = (pOut.PresetBlob.Size > 0) ? (object)pOut.PresetBlob : (object)pOut.PresetName;
+                                                    object prendVar = (pOut.PresetBlob.Size > 0) ? (object)pOut.PresetBlob : pOut.PresetName;
                                                     file.RenderAs(renderedOut, pOut.PresetOwner, prendVar, null, RenderOptions.NoDialog);
                                                 }
                                                 lastRunStatus = file.WaitWithProgress(new SfProgressCallback(this.ProgressCallback));

@@ -121,7 +121,7 @@ namespace SoundForge.BatchConverter
 			if (items.Count >= 1 && items[0] != this[Count-1])
 			{
 				hasChanged = true;
-				Preset p = new Preset();
+				Preset p;
 				for (int i=0; i < items.Count; i++)
 				{
 					p = (Preset) items[i];

@@ -10,14 +10,6 @@ using SoundForge;
 
 namespace SoundForge
 {
-using System;
-using System.IO;
-using System.Drawing;
-using System.Windows.Forms;
-using System.ComponentModel;
-using System.Runtime.InteropServices;
-using System.Xml.Serialization;
-using System.Xml.XPath;
 #region Generic utilities
 
 /// <summary>
@@ -40,7 +32,7 @@ public class SfHelpers
         if (1 == dRatio)
             return 0;
         else if (0 == dRatio)
-            return (double)(dBMin);
+            return dBMin;
 
         return (20 * Math.Log10(dRatio));
     }
